@@ -625,6 +625,7 @@ public class easy : MonoBehaviour
     void Update()
     {
         if (!ready) return;
+        for (int i = 0; i < inpot.Count; i++) inpout(i);
     }
 
     void LateUpdate()
@@ -701,6 +702,7 @@ public class easy : MonoBehaviour
         if (Input.GetButton("Start_" + iam) && inpot[iam].play == false)
         {
             Create_Perso(iam);
+            inpot[iam].play = true;
         }
     }
 

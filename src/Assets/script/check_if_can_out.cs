@@ -34,6 +34,7 @@ public class check_if_can_out : MonoBehaviour {
         }
         if (!incar)
         {
+            player = easy.me.player;
             player.transform.position = transform.position;
         }
         
