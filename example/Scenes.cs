@@ -121,7 +121,9 @@ public static class Scenes
         button("Garage", null, bouton.Do.GoToThisLevel, 0, "garage");
         button("Play", null, bouton.Do.Golevel);
         text("Money", null, Txt_Help_gui.Do.Money, "$");
-        ui("Promo", null, typeof(RawImage), typeof(Promo));
+        Promo promo = ui("Promo", null, typeof(RawImage), typeof(Promo)).GetComponent<Promo>();
+        promo.defaultMarketUrl = "https://play.google.com/store/apps/developer?id=Sample+Studio";
+        promo.defaultAdNetwork = "admob";
         HotEnable title = ui("Title", null, typeof(Image), typeof(HotEnable)).GetComponent<HotEnable>();
         title.me = HotEnable.Do.movefrom;
         title.move_to = new Vector3(0, 3, 0);
@@ -208,7 +210,7 @@ public static class Scenes
         wired("CowShoot", null, e.after_shoot);
         wired("EnterCar", e.Control_player.transform, e.ChangeCam);
         e.menu_player = ui("PlayerMenu");
-        wired("Info", e.menu_player.transform, e.outgame);
+        wired("Bag", e.menu_player.transform, e.outgame);
         e.img = ui("Hurt", null, typeof(Image)).GetComponent<Image>();
         e.UIlife = ui("Hearts", null, typeof(GroupUi)).GetComponent<GroupUi>();
         e.UIlife.icons = icons(e.UIlife.transform, "heart", 3);
@@ -220,6 +222,7 @@ public static class Scenes
         check_if_can_out exit = go("CarExit", null, new Vector3(10, 1, 0), typeof(BoxCollider), typeof(check_if_can_out)).GetComponent<check_if_can_out>();
         exit.GetComponent<BoxCollider>().isTrigger = true;
         exit.GetComponent<BoxCollider>().size = new Vector3(4, 2, 6);
+        exit.incar = true;
         exit.obj = wired("GetOut", null, exit.bouton);
         exit.Obj_Set_Active = new[] { e.Control_car, e.Control_player };
         Use drive = wired("Drive", e.Control_car.transform, () => { }, typeof(Use)).GetComponent<Use>();
