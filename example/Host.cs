@@ -48,6 +48,7 @@ public static class Host
                     else g.SendMessage(a[2], int.TryParse(a[3], out int i) ? i : float.TryParse(a[3], NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : (object)a[3]);
                     return "ok";
                 case "load2":
+                    if (!Engine.scenes.ContainsKey(a[1])) throw new ArgumentException("no scene " + a[1]);
                     Application.LoadLevel(a[1]);
                     Engine.Frame();
                     Engine.Frame();
