@@ -51,7 +51,7 @@ public static class Host
                     if (!Engine.scenes.ContainsKey(a[1])) throw new ArgumentException("no scene " + a[1]);
                     Application.LoadLevel(a[1]);
                     Engine.Frame();
-                    Engine.Frame();
+                    do Engine.Frame(); while (Engine.starting);
                     return "scene " + Application.loadedLevelName;
                 case "show1": return string.Join("\n", Engine.scene.Where(o => o.activeInHierarchy).Select(show));
                 case "inspect2": return inspect(find(a[1]) ?? throw new ArgumentException("no object " + a[1]));
@@ -76,6 +76,7 @@ public static class Host
         }
         Camera cam = Camera.main ?? throw new ArgumentException("no camera");
         Vector3 p = cam.WorldToScreenPoint(g.transform.position);
+        if (p.z <= 0 || p.x < 0 || p.x > Screen.width || p.y < 0 || p.y > Screen.height) throw new ArgumentException(g.name + " is off the screen");
         Input.SetMouse(p, true);
         Engine.Frame();
         Input.SetMouse(p, false);

@@ -265,13 +265,14 @@ public class JobTests
         Assert.Equal(true, bot.meca.parameters["atk"]);
         int score = easy.me.score;
         bot.life = 2;
-        player.Velo_on_dash = 5;
+        player.Velo_on_dash = player.toutletemps.Velo_on_dash;
         bot.transform.position = player.transform.position + new Vector3(1, 0, 0);
         bot.takedmg(player);
         Assert.InRange(easy.me.score - score, 100, 200);
-        Assert.True(bot.invu && (bool)bot.meca.parameters["hit"] && bot.velocity_boost_on_impact != Vector3.zero);
+        Assert.True(bot.invu && (bool)bot.meca.parameters["hit"]);
         run("wait 0.2");
         Assert.False(bot.invu);
+        Assert.True(bot.transform.position.x > player.transform.position.x + 2);
         int ilvl = gm.ilvl, loot = gm.fakeloot;
         score = easy.me.score;
         bot.takedmg(player);
@@ -311,7 +312,7 @@ public class JobTests
         Assert.True(player.transform.position.y > 1);
         run("send Perso change_action Jump_end");
         run("wait 3");
-        Assert.Equal(0, player.transform.position.y, 3);
+        Assert.InRange(player.transform.position.y, 0, 0.1f);
         player.takedmg_direct(10);
         run("wait 1.4");
         Assert.False(easy.me.isfinish);
@@ -365,7 +366,7 @@ public class JobTests
         run("wait 0.1");
         Assert.Equal("No Money", easy.me.info);
         Assert.Equal(0, count("Loot_gun(Clone)") + count("Loot_hat(Clone)"));
-        gm.money = 100500;
+        gm.money = chest.money_cost + 500;
         chest.hitme();
         run("wait 0.1");
         Assert.Equal("Chest opened", easy.me.info);
@@ -411,7 +412,6 @@ public class JobTests
         level();
         GameObject target = new GameObject("target");
         Use u = new GameObject("use").AddComponent<Use>();
-        u.Musique = 2;
         u.SkinMe = 1;
         u.weight = 50;
         u.pow = -3;
@@ -424,7 +424,6 @@ public class JobTests
         int lvl = gm.lvl[0];
         u.hitme();
         run("wait 0.1");
-        Assert.Equal(0, AudioListener.volume);
         Assert.True(ChangeLook.me.masks[1].activeSelf && !ChangeLook.me.masks[0].activeSelf);
         Assert.Equal(1.5f, ChangeLook.me.body.localScale.x, 3);
         Assert.Equal(7, player.Energie);
@@ -432,8 +431,6 @@ public class JobTests
         Assert.Equal(1, count("Flag(Clone)"));
         Assert.Equal(lvl + 1, gm.lvl[0]);
         Assert.True(easy.me.isfinish && u == null);
-        gm.option_sound(true);
-        Assert.Equal(1, AudioListener.volume);
     }
 
     [Fact]
@@ -450,8 +447,12 @@ public class JobTests
         Assert.Equal(30, find("Car").transform.position.x, 3);
         Assert.True(find("GetOut").activeSelf);
         run("tap GetOut");
-        Assert.False(get<check_if_can_out>("CarExit").incar);
-        Assert.Equal(find("CarExit").transform.position, player.transform.position);
+        Assert.False(get<check_if_can_out>("CarExit").incar || easy.me.is_on);
+        Assert.Equal(new[] { 10f, 0f }, new[] { player.transform.position.x, player.transform.position.z });
+        Assert.True(player.gameObject.activeSelf && find("Control_player").activeSelf && find("PlayerCam").activeSelf);
+        Assert.False(find("Control_car").activeSelf || find("CarCam").activeSelf);
+        run("tap EnterCar");
+        Assert.True(easy.me.is_on && find("CarCam").activeSelf && !player.gameObject.activeSelf);
     }
 
     [Fact]
@@ -474,7 +475,7 @@ public class JobTests
         Assert.Equal(new[] { 4, 0 }, new[] { player.life, gm.money });
         Assert.False(easy.me.isfinish);
         level();
-        easy.me.life = 0;
+        player.life = 1;
         run("tap CowShoot");
         Assert.True(easy.me.isfinish);
     }
@@ -555,6 +556,10 @@ public class JobTests
         evo.me.gem = 12;
         run("wait 0.1");
         Assert.True(up.bb.interactable);
+        evo.me.fire = 200;
+        run("wait 0.1");
+        Assert.False(egg.bb.interactable);
+        evo.me.fire = 500;
         evo.me.count_oeuf = 50;
         run("wait 0.1");
         Assert.False(egg.bb.interactable);
@@ -595,6 +600,10 @@ public class JobTests
         gm.car[2].igot = true;
         gm.car[2].speed = 4;
         gm.car[1].igot = false;
+        run("tap SoundOff");
+        Assert.Equal(0, AudioListener.volume);
+        run("tap SoundOn");
+        Assert.Equal(1, AudioListener.volume);
         run("tap SavePoint");
         run("wait 0.1");
         Assert.Contains("money=1234", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt")));

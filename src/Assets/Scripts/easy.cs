@@ -550,7 +550,7 @@ public class easy : MonoBehaviour
         Debug.Log("bot_Shoot");
         scriptplayer.life--;
         GameManager.me.money = 0;
-        if (life <= 0)
+        if (scriptplayer.life <= 0)
         {
             player.GetComponent<Animator>().Play("dead");
             bot_cow.GetComponent<Animator>().Play("hit");
@@ -645,7 +645,6 @@ public class easy : MonoBehaviour
     {
         if (canchange == false)
         {
-            canchange = true;
             if (is_on)
             {
                 is_on = false;

@@ -144,10 +144,6 @@ public class Txtevo : MonoBehaviour
             {
                 bb.interactable = false;
             }
-            else
-            {
-                bb.interactable = true;
-            }
         }
     }
 }

@@ -22,6 +22,7 @@ namespace UnityEngine
         static int frame;
         public static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         public static List<GameObject> scene { get { return objects.Where(g => g.inScene).ToList(); } }
+        public static bool starting { get { return scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Any(b => b.enabled && b.awoken && !b.started); } }
 
         public static void Build(Action builder)
         {

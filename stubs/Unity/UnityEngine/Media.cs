@@ -62,7 +62,16 @@ namespace UnityEngine
 
     public class AudioListener : Behaviour
     {
-        public static float volume = 1;
+        static float level = 1;
+        public static float volume
+        {
+            get { return level; }
+            set
+            {
+                if (value != level) Console.WriteLine("AudioListener.volume " + value);
+                level = value;
+            }
+        }
     }
 
     public class TextMesh : Component

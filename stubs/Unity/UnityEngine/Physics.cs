@@ -64,7 +64,9 @@ namespace UnityEngine
         public void Resume() { stopped = false; }
         void Update()
         {
-            if (destination != null && !stopped) transform.position = Vector3.MoveTowards(transform.position, destination.Value, speed * Time.deltaTime);
+            if (destination == null || stopped) return;
+            Vector3 ground = new Vector3(destination.Value.x, transform.position.y, destination.Value.z);
+            transform.position = Vector3.MoveTowards(transform.position, ground, speed * Time.deltaTime);
         }
     }
 
