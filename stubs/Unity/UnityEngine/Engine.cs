@@ -22,7 +22,7 @@ namespace UnityEngine
         static int frame;
         public static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         public static List<GameObject> scene { get { return objects.Where(g => g.inScene).ToList(); } }
-        public static bool starting { get { return scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Any(b => b.enabled && b.awoken && !b.started); } }
+        public static bool starting { get { return behaviours().Any(b => !b.started); } }
 
         public static void Build(Action builder)
         {
@@ -53,7 +53,7 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             Time.timeSinceLevelLoad += Time.deltaTime;
             frame++;
-            List<MonoBehaviour> all = scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.enabled && b.awoken).ToList();
+            List<MonoBehaviour> all = behaviours();
             foreach (MonoBehaviour b in all.Where(b => !b.started).ToList())
             {
                 b.started = true;
@@ -78,6 +78,11 @@ namespace UnityEngine
                 kill(d.Key);
             }
             if (pending != null) load();
+        }
+
+        static List<MonoBehaviour> behaviours()
+        {
+            return scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.enabled && b.awoken).ToList();
         }
 
         static void each(List<MonoBehaviour> all, string method)
