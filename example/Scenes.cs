@@ -225,7 +225,7 @@ public static class Scenes
         exit.GetComponent<BoxCollider>().isTrigger = true;
         exit.GetComponent<BoxCollider>().size = new Vector3(4, 2, 6);
         exit.incar = true;
-        exit.obj = wired("GetOut", null, e.ChangeCam);
+        exit.obj = wired("GetOut", e.Control_car.transform, e.ChangeCam);
         exit.obj.GetComponent<Button>().onClick.AddListener(exit.bouton);
         Use drive = wired("Drive", e.Control_car.transform, () => { }, typeof(Use)).GetComponent<Use>();
         drive.send_Obj = e.car;
