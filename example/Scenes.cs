@@ -69,7 +69,6 @@ public static class Scenes
         b.strafe = true;
         b.add_score_by_distance = true;
         b.Energie = 10;
-        b.make = "no";
         b.shootpos = new Vector3(0, 1, 1);
         b.Jump_curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 0.5f), new Keyframe(1, 0));
         b.toutletemps.shoot = missile;
@@ -184,7 +183,6 @@ public static class Scenes
         GameObject bot = Engine.Prefab("Bot", typeof(CharacterController), typeof(Animator), typeof(NavMeshAgent), typeof(Basic_anim));
         bot.GetComponent<CharacterController>().center = new Vector3(0, 1, 0);
         bot.GetComponent<Basic_anim>().bot = true;
-        bot.GetComponent<Basic_anim>().make = "no";
         easy e = go("easy", null, Vector3.zero, typeof(easy)).GetComponent<easy>();
         e.create_player = true;
         e.invoke_finish = 120;

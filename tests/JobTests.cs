@@ -232,6 +232,9 @@ public class JobTests
     public void J8_keys_joystick_and_gamepad_move_the_player()
     {
         level();
+        player.Mount = new GameObject("Horse");
+        run("send Perso Go_Mount");
+        run("send Perso Dis_Mount");
         Vector3 p = player.transform.position;
         run("key Vertical 1");
         run("wait 1");
@@ -249,6 +252,8 @@ public class JobTests
         run("button Start_0 0");
         Assert.Equal(2, count("Perso"));
         player.Energie = 1;
+        player.toutletemps.Energie_cost = 2;
+        player.Every_Start();
         run("wait 9");
         Assert.True(easy.me.isfinish);
     }
@@ -258,15 +263,25 @@ public class JobTests
     {
         level();
         Basic_anim bot = get<Basic_anim>("Bot(Clone)");
+        GameObject probe = new GameObject("probe");
+        probe.transform.position = new Vector3(30, 50, 30);
+        Assert.Equal(new Vector3(30, 0, 30), easy.me.hit_the_ground(probe));
         bot.transform.position = player.transform.position + new Vector3(0, 0, 10);
         run("wait 1");
         Assert.True(Vector3.Distance(bot.transform.position, player.transform.position) < 8);
         run("wait 3");
         Assert.Equal(true, bot.meca.parameters["atk"]);
+        bot.toutletemps.stop_move = true;
+        run("send Bot(Clone) Every_Start");
+        run("send Bot(Clone) Every_End");
+        bot.transform.position = player.transform.position + new Vector3(0, 0, 6);
+        run("wait 1");
+        Assert.True(Vector3.Distance(bot.transform.position, player.transform.position) < 4);
         int score = easy.me.score;
         bot.life = 2;
         player.Velo_on_dash = player.toutletemps.Velo_on_dash;
         bot.transform.position = player.transform.position + new Vector3(1, 0, 0);
+        bot.Action.Add(new Basic_anim.Anim());
         bot.takedmg(player);
         Assert.InRange(easy.me.score - score, 100, 200);
         Assert.True(bot.invu && (bool)bot.meca.parameters["hit"]);
@@ -317,6 +332,10 @@ public class JobTests
         run("wait 1.4");
         Assert.False(easy.me.isfinish);
         run("wait 0.2");
+        Assert.True(easy.me.isfinish);
+        level();
+        easy.me.life = 1;
+        run("send Perso takedmgB");
         Assert.True(easy.me.isfinish);
     }
 
@@ -392,6 +411,7 @@ public class JobTests
         Use end = new GameObject("end").AddComponent<Use>();
         end.Active_On_End = true;
         end.You_Win = true;
+        end.combo = true;
         Use gone = new GameObject("gone").AddComponent<Use>();
         gone.Active_On_Destroy = true;
         gone.info = "gone";
@@ -404,6 +424,7 @@ public class JobTests
         easy.me.finish();
         run("wait 0.1");
         Assert.True(easy.me.youwin);
+        Assert.Equal(2, easy.me.combo);
     }
 
     [Fact]

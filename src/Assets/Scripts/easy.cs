@@ -729,7 +729,7 @@ public class easy : MonoBehaviour
         Vector3 top = obj.transform.position;
         RaycastHit hit; int layerMask = 1 << obj.layer;
         layerMask = ~layerMask;
-        if (Physics.Raycast(obj.transform.position, obj.transform.position - obj.transform.up * 0.5f, out hit, 100.0f, layerMask))
+        if (Physics.Raycast(obj.transform.position, -obj.transform.up, out hit, 100.0f, layerMask))
         {
             top = hit.point;
         }

@@ -270,7 +270,7 @@ public class Basic_anim : MonoBehaviour
     public void Food()
     {
         Energie--;
-        if (Energie == 0)
+        if (Energie <= 0)
         {
             easy.me.finish();
         }
@@ -401,6 +401,9 @@ public class Basic_anim : MonoBehaviour
     {
         onetime = false;
         can_move = true;
+        if(nav!=null){
+            nav.Resume();
+        }
         gameObject.BroadcastMessage("ready_to_fight", false, SendMessageOptions.DontRequireReceiver);
     }
     public void Explosion(GameObject expl)
@@ -867,7 +870,7 @@ public class Basic_anim : MonoBehaviour
         {
             easy.me.life--;
             easy.me.UIlife.change(easy.me.life);
-            if (life <= 0)
+            if (easy.me.life <= 0)
             {
                 easy.me.finish();
             }
@@ -886,7 +889,7 @@ public class Basic_anim : MonoBehaviour
         Debug.Log("Dis_Mount");
 		isMount = false;
         Mount.SendMessage("Dis_Mount");
-        can_move = false;
+        can_move = true;
         max_speed = max_base_speed;
     }
 
@@ -994,7 +997,7 @@ public class Basic_anim : MonoBehaviour
     }
     public int select_action(string select)
     {
-        if (select.ToString() != "no")
+        if (!string.IsNullOrEmpty(select) && select != "no")
         {
             for (int i = 0; i < Action.Count; i++)
             {

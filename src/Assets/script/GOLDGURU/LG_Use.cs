@@ -36,6 +36,7 @@ public class Use : MonoBehaviour,IPointerUpHandler, IDragHandler, IEventSystemHa
 	void Update () {
 		if(Active_On_End){
 			if(easy.me.isfinish){
+				Active_On_End = false;
 				after_hit();
 			}
 		}
