@@ -214,9 +214,6 @@ public class Basic_anim : MonoBehaviour
         if (gameObject.GetComponent<AudioSource>() != null) { odio = gameObject.GetComponent<AudioSource>(); }
         if (gameObject.GetComponent<CharacterController>() != null) { car = gameObject.GetComponent<CharacterController>(); }
         if (gameObject.GetComponent<NavMeshAgent>() != null) { nav = gameObject.GetComponent<NavMeshAgent>(); }
-        Vector3 vv = transform.position;
-        vv += transform.forward * 10;
-        vv.y = 1.5f;
         if (bot)
         {
             InvokeRepeating("botone", 1, 1);
@@ -236,18 +233,18 @@ public class Basic_anim : MonoBehaviour
 			if (bot)
 			{
 				GameObject prefab = stuff_obj[Random.Range(0, stuff_obj.Length)];
-				GameObject ww = (GameObject)Instantiate(prefab, stuffpos.transform.position,prefab.transform.rotation);
-				ww.transform.parent = stuffpos.transform;
-				ww.transform.localEulerAngles = Vector3.zero;
-				ww.transform.localPosition = Vector3.zero;
+				GameObject stuff = (GameObject)Instantiate(prefab, stuffpos.transform.position,prefab.transform.rotation);
+				stuff.transform.parent = stuffpos.transform;
+				stuff.transform.localEulerAngles = Vector3.zero;
+				stuff.transform.localPosition = Vector3.zero;
 			}
 			else
 			{
 				GameObject prefab = GameManager.me.weapon[GameManager.me.inweapon].iam;
-                GameObject ww = (GameObject)Instantiate(prefab, stuffpos.transform.localPosition,Quaternion.identity);
-				ww.transform.parent = stuffpos.transform;
-				ww.transform.localEulerAngles = Vector3.zero;
-				ww.transform.localPosition = Vector3.zero;
+                GameObject stuff = (GameObject)Instantiate(prefab, stuffpos.transform.localPosition,Quaternion.identity);
+				stuff.transform.parent = stuffpos.transform;
+				stuff.transform.localEulerAngles = Vector3.zero;
+				stuff.transform.localPosition = Vector3.zero;
             }
         }
         yield return new WaitForSeconds(0.5f);
@@ -345,46 +342,46 @@ public class Basic_anim : MonoBehaviour
         if (!onetime)
         {
             onetime = true;
-            Anim ww = toutletemps;
-            Debug.Log(gameObject.name + "ATK" + ww.ready);
-            if (ww.attackFX != null)
+            Anim anim = toutletemps;
+            Debug.Log(gameObject.name + "ATK" + anim.ready);
+            if (anim.attackFX != null)
             {
                 Vector3 mypos = transform.position;
 
-								GameObject impact = Instantiate(ww.attackFX as GameObject, mypos, transform.rotation) as GameObject;
+								GameObject impact = Instantiate(anim.attackFX, mypos, transform.rotation) as GameObject;
 								impact.transform.parent = transform;
                 Destroy(impact, 1.5f);
             }
-            if (ww.soundFX != null)
+            if (anim.soundFX != null)
             {
-                odio.clip = ww.soundFX;
+                odio.clip = anim.soundFX;
                 odio.Play();
                 if (!odio.isPlaying)
                 {
                     Debug.Log("Play Sound");
                 }
             }
-            if (ww.shoot != null)
+            if (anim.shoot != null)
             {
-                Shoot(ww.shoot);
+                Shoot(anim.shoot);
 
             }
-            if (ww.Explosion != null)
+            if (anim.Explosion != null)
             {
                 
-                Explosion_obj = ww.Explosion;
+                Explosion_obj = anim.Explosion;
 
             }
-            Energie -= ww.Energie_cost;
+            Energie -= anim.Energie_cost;
 
-            Dmg_on_dash = ww.Dmg_on_dash;
-            Velo_on_dash = ww.Velo_on_dash;
-            gameObject.BroadcastMessage("ready_to_fight", ww.ready, SendMessageOptions.DontRequireReceiver);
-            if (ww.direct != Basic_anim.Direction_vector.nothing)
+            Dmg_on_dash = anim.Dmg_on_dash;
+            Velo_on_dash = anim.Velo_on_dash;
+            gameObject.BroadcastMessage("ready_to_fight", anim.ready, SendMessageOptions.DontRequireReceiver);
+            if (anim.direct != Basic_anim.Direction_vector.nothing)
             {
-                velocity_boost_on_impact = direction_vector(ww.direct) * ww.boost;
+                velocity_boost_on_impact = direction_vector(anim.direct) * anim.boost;
             }
-            if(ww.stop_move){
+            if(anim.stop_move){
 
                 can_move = false;
                 if(nav!=null){
@@ -409,22 +406,22 @@ public class Basic_anim : MonoBehaviour
     public void Explosion(GameObject expl)
     {
         Debug.Log("Explosion");
-        GameObject Impact1 = Instantiate(expl, transform.position, Quaternion.identity) as GameObject;
+        Instantiate(expl, transform.position, Quaternion.identity);
         RaycastHit[] hits = Physics.SphereCastAll(transform.position,15, transform.up, 15 );
         foreach (RaycastHit hit in hits)
         {
             if (hit.collider.gameObject != gameObject)
             {
-				hit.collider.transform.gameObject.SendMessage("dmg_explo", this, SendMessageOptions.DontRequireReceiver);
+				hit.collider.gameObject.SendMessage("dmg_explo", this, SendMessageOptions.DontRequireReceiver);
             }
         }
     }
     public void Shoot(GameObject obj)
     {
         
-        GameObject shoo = (GameObject)Instantiate(obj, transform.position+shootpos, transform.rotation);
-        Destroy(shoo, 1f);
-        shoo.GetComponent<Missile>().mono = this;
+        GameObject missile = (GameObject)Instantiate(obj, transform.position+shootpos, transform.rotation);
+        Destroy(missile, 1f);
+        missile.GetComponent<Missile>().mono = this;
 
     }
     public void begin_anim()
@@ -492,7 +489,7 @@ public class Basic_anim : MonoBehaviour
         combo = 0;
 
 
-        float pow = Random.Range(1, 1);
+        int pow = Random.Range(1, 1);
 
         velocity_boost_on_impact = (transform.position - action.gameObject.transform.position).normalized * action.Velo_on_dash;
         action.Velo_on_dash = 0;
@@ -501,12 +498,12 @@ public class Basic_anim : MonoBehaviour
         gameObject.transform.root.BroadcastMessage("use_by_name", "hit", SendMessageOptions.DontRequireReceiver);
         if (obj_create_on_hit != null)
         {
-            Instantiate(obj_create_on_hit, transform.position + new Vector3(0, 1, 0), Quaternion.identity);
+            Instantiate(obj_create_on_hit, transform.position + Vector3.up, Quaternion.identity);
         }
         if (!invu&&!dead)
         {
             invu = true;
-			life -= (int)pow;
+			life -= pow;
 			Energie = Mathf.Clamp(Energie + 10, 0, 100);
             meca.SetInteger("energie", Energie);
             easy.me.score += Random.Range(100, 200);
@@ -527,9 +524,9 @@ public class Basic_anim : MonoBehaviour
 	{
         float dist = Vector3.Distance(transform.position,action.gameObject.transform.position);
         dist = Mathf.Clamp(10 - dist, 0, 10);
-        Vector3 not =(transform.position - action.gameObject.transform.position).normalized * dist/2;
-        not.y *= dist;
-        velocity_boost_on_impact += not;
+        Vector3 impact =(transform.position - action.gameObject.transform.position).normalized * dist/2;
+        impact.y *= dist;
+        velocity_boost_on_impact += impact;
         life--;
 		easy.me.score += 25;
 		check_if_life();
@@ -608,7 +605,7 @@ public class Basic_anim : MonoBehaviour
 
         float rotationSpeed = 5f;
         Vector3 targetDir = transform.InverseTransformPoint(v);
-        float angle = (Mathf.Atan2(targetDir.x, targetDir.z)) * (180.0f / Mathf.PI);
+        float angle = (Mathf.Atan2(targetDir.x, targetDir.z)) * Mathf.Rad2Deg;
         float h = Mathf.Clamp(angle * rotationSpeed, -1, 1) * Mathf.Sign(1);
 
         bh = h;
@@ -630,7 +627,6 @@ public class Basic_anim : MonoBehaviour
         {
             nav_mesh_update();
         }
-        Vector3 velocity = Vector3.zero;
         if (!bot)
         {
             letmount();
@@ -664,8 +660,8 @@ public class Basic_anim : MonoBehaviour
 
                 // using tmp variable to hold new LookRotation
                 Quaternion tmpRotation = Quaternion.LookRotation(directionVector);
-                Vector3 uiai = tmpRotation.eulerAngles+ new Vector3(0, Camera.main.gameObject.transform.eulerAngles.y, 0);
-                if (!dead) { transform.eulerAngles = uiai; }
+                Vector3 angles = tmpRotation.eulerAngles+ new Vector3(0, Camera.main.gameObject.transform.eulerAngles.y, 0);
+                if (!dead) { transform.eulerAngles = angles; }
             }
         }
         else
@@ -706,8 +702,8 @@ public class Basic_anim : MonoBehaviour
     }
     public void replace()
     {
-        GameObject[] Player = GameObject.FindGameObjectsWithTag("Respawn");
-        transform.position = Player[Random.Range(0, Player.Length)].transform.position;
+        GameObject[] place = GameObject.FindGameObjectsWithTag("Respawn");
+        transform.position = place[Random.Range(0, place.Length)].transform.position;
         velocity = Vector3.zero;
     }
     void LateUpdate()
@@ -1001,7 +997,7 @@ public class Basic_anim : MonoBehaviour
         {
             for (int i = 0; i < Action.Count; i++)
             {
-                if (Action[i].mode == (Imake)System.Enum.Parse(typeof(Imake), string.Empty + select))
+                if (Action[i].mode == (Imake)System.Enum.Parse(typeof(Imake), select))
                 {
                     return i;
                 }
