@@ -277,18 +277,18 @@ public class easy : MonoBehaviour
 
     public void repop()
     {
-        GameObject[] shopUI = GameObject.FindGameObjectsWithTag("Respawn");
-        int numObj1 = shopUI.Length; //nombre d'object avec le tag
-        Vector3 pos1 = shopUI[UnityEngine.Random.Range(0, numObj1)].transform.position;
-        GameObject cloner1 = Instantiate(repop1, pos1, Quaternion.identity) as GameObject;
+        GameObject[] place = GameObject.FindGameObjectsWithTag("Respawn");
+        int numObj1 = place.Length; //nombre d'object avec le tag
+        Vector3 pos1 = place[UnityEngine.Random.Range(0, numObj1)].transform.position;
+        Instantiate(repop1, pos1, Quaternion.identity);
     }
 
     public void repopother()
     {
-        GameObject[] shopUI2 = GameObject.FindGameObjectsWithTag("Finish");
-        int numObj2 = shopUI2.Length; //nombre d'object avec le tag
-        Vector3 pos2 = shopUI2[UnityEngine.Random.Range(0, numObj2)].transform.position;
-        GameObject cloner2 = Instantiate(repop2, pos2, Quaternion.identity) as GameObject;
+        GameObject[] place = GameObject.FindGameObjectsWithTag("Finish");
+        int numObj2 = place.Length; //nombre d'object avec le tag
+        Vector3 pos2 = place[UnityEngine.Random.Range(0, numObj2)].transform.position;
+        Instantiate(repop2, pos2, Quaternion.identity);
     }
 
     //===============================easy touch============
@@ -413,7 +413,7 @@ public class easy : MonoBehaviour
         if (isfinish) return;
         drag_float = gesture.GetSwipeOrDragAngle();
         Drag_vector = Vector2.zero;
-        Debug.Log(string.Empty + gesture.swipe.ToString());
+        Debug.Log(gesture.swipe.ToString());
 
         if (gesture.swipe.ToString() == "Left")
         {
@@ -487,7 +487,7 @@ public class easy : MonoBehaviour
         }
         me.son_push_bonus.Play();
         groundready = true;
-        GameObject explosion2 = (GameObject)Instantiate(me.explosion, base.transform.position, Quaternion.identity);
+        GameObject explosion2 = (GameObject)Instantiate(me.explosion, transform.position, Quaternion.identity);
         Destroy(explosion2, 5f);
         Invoke("after_ground", 1.75f);
     }
@@ -512,7 +512,7 @@ public class easy : MonoBehaviour
     {
         if (Hitme != null)
         {
-            GameObject gr = (GameObject)Instantiate(Grenade, Hitme.gameObject.transform.position, UnityEngine.Random.rotation);
+            Instantiate(Grenade, Hitme.gameObject.transform.position, UnityEngine.Random.rotation);
         }
     }
 
@@ -687,10 +687,10 @@ public class easy : MonoBehaviour
         inpot[iam].v3 = Input.GetAxisRaw("DPad_YAxis_" + iam);
         inpot[iam].trigger_R = Input.GetAxisRaw("TriggersR_" + iam);
         inpot[iam].trigger_L = Input.GetAxisRaw("TriggersL_" + iam);
-        inpot[iam].bta = Input.GetButton("A_" + iam); ;
-        inpot[iam].btb = Input.GetButton("B_" + iam); ;
-        inpot[iam].btx = Input.GetButton("X_" + iam); ;
-        inpot[iam].bty = Input.GetButton("Y_" + iam); ;
+        inpot[iam].bta = Input.GetButton("A_" + iam);
+        inpot[iam].btb = Input.GetButton("B_" + iam);
+        inpot[iam].btx = Input.GetButton("X_" + iam);
+        inpot[iam].bty = Input.GetButton("Y_" + iam);
         inpot[iam].big_L = Input.GetButton("big_L" + iam);
         inpot[iam].big_R = Input.GetButton("big_R" + iam);
         inpot[iam].lsa = Input.GetButton("LB_" + iam);
@@ -708,16 +708,16 @@ public class easy : MonoBehaviour
     public GameObject proche(List<GameObject> arrayPlayers, Vector3 pos)
     {
         GameObject closestPlayer = null;
-        float playerDistanceSquared = 1000;
+        float playerDistance = 1000;
 
         foreach (GameObject player in arrayPlayers)
         {
             //Store distance between the two game objects
-            float foundDistanceSquared = Vector3.Distance(player.transform.position, pos);
+            float foundDistance = Vector3.Distance(player.transform.position, pos);
             //Store distance for next iteration to compare with
-            if (foundDistanceSquared < playerDistanceSquared)
+            if (foundDistance < playerDistance)
             {
-                playerDistanceSquared = foundDistanceSquared;
+                playerDistance = foundDistance;
                 closestPlayer = player;
             }
         }
