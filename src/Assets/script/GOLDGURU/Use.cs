@@ -14,7 +14,7 @@ public class Use : MonoBehaviour,IPointerUpHandler, IDragHandler, IEventSystemHa
 		if(onhit_by_player && gameObject.GetComponent<Collider>()!=null){
 			gameObject.GetComponent<Collider>().isTrigger =true;
 		}
-		bt = gameObject.GetComponent<UnityEngine.UI.Button>();
+		bt = gameObject.GetComponent<Button>();
 		
 		if(auto_start){
 			hitme();
@@ -54,7 +54,7 @@ public class Use : MonoBehaviour,IPointerUpHandler, IDragHandler, IEventSystemHa
 	}
 	
 	public bool can_move = true;
-	[HeaderAttribute("START")]
+	[Header("START")]
 	public bool onhit_by_player;
 	public bool ready_to_active;
 	public bool auto_start;
@@ -63,7 +63,7 @@ public class Use : MonoBehaviour,IPointerUpHandler, IDragHandler, IEventSystemHa
 	public bool Active_On_End;
 	public float reactive_after;
 	public bool destroythis;
-	[HeaderAttribute("SCENE")]
+	[Header("SCENE")]
 	public string scene;
 	//scene & info
 	public string info;
@@ -76,7 +76,7 @@ public class Use : MonoBehaviour,IPointerUpHandler, IDragHandler, IEventSystemHa
 	public string broad;
 	public string send_string;	
 	public int send_int =-1;
-	[HeaderAttribute("CAMERA")]
+	[Header("CAMERA")]
 	//camera	
 	public GameObject camera_look_here;
 	public bool Resest_Camera;
@@ -90,15 +90,15 @@ public class Use : MonoBehaviour,IPointerUpHandler, IDragHandler, IEventSystemHa
 	public Vector3 instant_offset;
 	public float Insta_destroy_after = 5;
 	public GameObject Insta_forever;
-	[HeaderAttribute("Sound")]
+	[Header("Sound")]
 	public bool son_clik;
 	public bool son_win;
 	public bool son_los;
 	public bool hide_me;
 	public Use use;
-	[HeaderAttribute("Bonus")]
+	[Header("Bonus")]
 	public int loot = -1;
-	[HeaderAttribute("Move")]
+	[Header("Move")]
 	public bool Replace_random;
 	public bool Replace_by_lvl;
 	public int perso_level_up;
@@ -110,7 +110,7 @@ public class Use : MonoBehaviour,IPointerUpHandler, IDragHandler, IEventSystemHa
 
 	public bool You_Win;
 	//player	
-	[HeaderAttribute("Player")]
+	[Header("Player")]
 	public Animator meca;
 	public string mecaplay;
 	public string mecabool;	
@@ -126,7 +126,7 @@ public class Use : MonoBehaviour,IPointerUpHandler, IDragHandler, IEventSystemHa
     public int money_cost;
 	public int weight;
 	//com
-	[HeaderAttribute("Collide2D")]
+	[Header("Collide2D")]
 	public string send_collider;
 	public int SkinMe=-1;
 	//2D
@@ -208,17 +208,17 @@ public MonoBehaviour mono;
 		}
 		
 		if(send!=string.Empty){
-			send_Obj.SendMessage(string.Empty+send,SendMessageOptions.DontRequireReceiver);
+			send_Obj.SendMessage(send,SendMessageOptions.DontRequireReceiver);
 		}
 		if(broad!=string.Empty){
 			if(send_string!=string.Empty){
-				send_Obj.transform.root.BroadcastMessage(string.Empty+broad,send_string,SendMessageOptions.DontRequireReceiver);
+				send_Obj.transform.root.BroadcastMessage(broad,send_string,SendMessageOptions.DontRequireReceiver);
 				
 			}else if(send_int !=-1){	
-				send_Obj.transform.root.BroadcastMessage(string.Empty+broad,send_int,SendMessageOptions.DontRequireReceiver);
+				send_Obj.transform.root.BroadcastMessage(broad,send_int,SendMessageOptions.DontRequireReceiver);
 				
 			}else{
-				send_Obj.transform.root.BroadcastMessage(string.Empty+broad,SendMessageOptions.DontRequireReceiver);
+				send_Obj.transform.root.BroadcastMessage(broad,SendMessageOptions.DontRequireReceiver);
 			}
 		}
 		
@@ -227,7 +227,7 @@ public MonoBehaviour mono;
 			Destroy(go,Insta_destroy_after);
 		}		
 		if(Insta_forever!=null){
-			var go = (GameObject)Instantiate(Insta_forever, transform.position+instant_offset, transform.rotation);	
+			Instantiate(Insta_forever, transform.position+instant_offset, transform.rotation);	
 		}
 		if(Musique == 1){
 			GameManager.me.option_sound(true);
@@ -332,9 +332,9 @@ public MonoBehaviour mono;
 			ChangeLook.me.addpoids(weight);
 		}
 		if(Send_Missile){
-			RaycastHit2D[] test = Physics2D.CircleCastAll(transform.position, 20.0f, Vector2.up);
-			for (int i = 0; i < test.Length; i++) {
-				test[i].collider.gameObject.transform.gameObject.SendMessage("atk",SendMessageOptions.DontRequireReceiver);		
+			RaycastHit2D[] hits = Physics2D.CircleCastAll(transform.position, 20.0f, Vector2.up);
+			for (int i = 0; i < hits.Length; i++) {
+				hits[i].collider.gameObject.SendMessage("atk",SendMessageOptions.DontRequireReceiver);		
 			}
 		}
 		if(You_Win){
@@ -391,7 +391,7 @@ public MonoBehaviour mono;
 			if(other.tag == tag){
 
 				if(Send_Message_2D_Enter!=string.Empty){
-					other.gameObject.SendMessage(string.Empty+Send_Message_2D_Enter,Send_Message_integral,SendMessageOptions.DontRequireReceiver);
+					other.gameObject.SendMessage(Send_Message_2D_Enter,Send_Message_integral,SendMessageOptions.DontRequireReceiver);
 				}
 			if(ready_to_active ){
 
@@ -415,7 +415,7 @@ public MonoBehaviour mono;
 		if(other.tag == tag){
 			
 			if(Send_Message_2D_Enter!=string.Empty){
-				other.gameObject.SendMessage(string.Empty+Send_Message_2D_Enter,SendMessageOptions.DontRequireReceiver);
+				other.gameObject.SendMessage(Send_Message_2D_Enter,SendMessageOptions.DontRequireReceiver);
 			}
 			if(ready_to_active ){
 				
