@@ -123,27 +123,27 @@ public class Menu : MonoBehaviour
         {
             txt_loading.text = "Loading";
         }
-        Application.LoadLevel(lvl); ;
+        Application.LoadLevel(lvl);
     }
     
     public void Change_Item () 
     {
-         GameObject xyx = null;
-         bool xyz = false;
+         GameObject present = null;
+         bool got = false;
         if (buy_car)
         {
-            xyx=GameManager.me.car[page].iampresent;
-            xyz = GameManager.me.car[page].igot;
+            present=GameManager.me.car[page].iampresent;
+            got = GameManager.me.car[page].igot;
         }
         if (buy_perso)
         {
-            xyx =GameManager.me.perso[page].iampresent;
-            xyz = GameManager.me.perso[page].igot;
+            present =GameManager.me.perso[page].iampresent;
+            got = GameManager.me.perso[page].igot;
         }
         if (buy_weapon)
         {
-            xyx =GameManager.me.weapon[page].iampresent;
-            xyz = GameManager.me.weapon[page].igot;
+            present =GameManager.me.weapon[page].iampresent;
+            got = GameManager.me.weapon[page].igot;
         }
 
         if (new_item != null)
@@ -151,13 +151,13 @@ public class Menu : MonoBehaviour
             Destroy(new_item);
         }
 
-        new_item = (GameObject)Instantiate(xyx, pose.position, pose.rotation);
+        new_item = (GameObject)Instantiate(present, pose.position, pose.rotation);
         new_item.transform.localScale = pose.transform.localScale;
 
         new_item.BroadcastMessage("set_iam", page, SendMessageOptions.DontRequireReceiver);
       
-        bt_start.SetActive(xyz);
-        bt_buy.SetActive(!xyz);
+        bt_start.SetActive(got);
+        bt_buy.SetActive(!got);
     }
     void Update()
     {
@@ -209,7 +209,7 @@ public class Menu : MonoBehaviour
         {
             txt_loading.text = "Loading";
         }
-        Application.LoadLevel(Level); ;
+        Application.LoadLevel(Level);
     }
 
     public void GolevelNumber(int nu)
@@ -226,7 +226,7 @@ public class Menu : MonoBehaviour
             Level = LevelTable[UnityEngine.Random.Range(0,LevelTable.Length)];
         }
         Debug.Log("Go Level   " + nu);
-        Application.LoadLevel(Level); ;
+        Application.LoadLevel(Level);
     }
 
     public void Facebook()
@@ -377,7 +377,7 @@ public class Menu : MonoBehaviour
             bouton = (GameObject)Instantiate(obj_bouton, new Vector3(posX, posY, 0), Quaternion.identity);
             bouton.name = (i + 1 + page).ToString();
             bouton.transform.SetParent(Map.transform);
-            bouton.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
+            bouton.GetComponent<RectTransform>().localScale = Vector3.one;
         } 
         
     }

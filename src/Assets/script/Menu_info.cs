@@ -31,7 +31,7 @@ public class Menu_info : MonoBehaviour {
             {
                 bouto.enabled = true;
                 cadena.SetActive(false);
-                txt_level.text = string.Empty + name;
+                txt_level.text = name;
                 
             }
             else
@@ -45,7 +45,7 @@ public class Menu_info : MonoBehaviour {
         {
             bouto.enabled = true;
             cadena.SetActive(false);
-            txt_level.text = string.Empty + name;
+            txt_level.text = name;
         }
 
  

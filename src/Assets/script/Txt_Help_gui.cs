@@ -68,13 +68,13 @@ public class Txt_Help_gui : MonoBehaviour {
 		
         if (doo == Do.Money)
         {
-                mess = str + string.Empty + GameManager.me.money.ToString();
+                mess = str + GameManager.me.money.ToString();
         }
         else if (doo == Do.cost_car)
         {
             if (!GameManager.me.car[Menu.me.page].igot)
             {
-                mess = str + string.Empty + (Menu.me.Cost * Menu.me.page);
+                mess = str + (Menu.me.Cost * Menu.me.page);
             }
             else
             {
@@ -85,7 +85,7 @@ public class Txt_Help_gui : MonoBehaviour {
         {
             if (!GameManager.me.perso[Menu.me.page].igot)
             {
-                mess = str + string.Empty + (Menu.me.Cost * Menu.me.page);
+                mess = str + (Menu.me.Cost * Menu.me.page);
             }
             else
             {
@@ -96,7 +96,7 @@ public class Txt_Help_gui : MonoBehaviour {
         {
             if (!GameManager.me.weapon[Menu.me.page].igot)
             {
-                mess = str + string.Empty + (Menu.me.Cost * Menu.me.page);
+                mess = str + (Menu.me.Cost * Menu.me.page);
             }
             else
             {
@@ -144,7 +144,7 @@ public class Txt_Help_gui : MonoBehaviour {
         {
             if (easy.me.combo != 0)
             {
-                mess =  str + string.Empty + easy.me.combo.ToString();
+                mess =  str + easy.me.combo.ToString();
             }
             else
             {
@@ -162,55 +162,55 @@ public class Txt_Help_gui : MonoBehaviour {
         }
         else if (doo == Do.name_perso)
         {
-            mess = str + string.Empty + GameManager.me.perso[GameManager.me.inperso].name.ToString();
+            mess = str + GameManager.me.perso[GameManager.me.inperso].name.ToString();
         }
         else if (doo == Do.name_car)
         {
-            mess = str + string.Empty + GameManager.me.car[GameManager.me.incar].name.ToString();
+            mess = str + GameManager.me.car[GameManager.me.incar].name.ToString();
         }
         else if (doo == Do.name_weapon)
         {
-            mess = str + string.Empty + GameManager.me.weapon[GameManager.me.inweapon].name.ToString();
+            mess = str + GameManager.me.weapon[GameManager.me.inweapon].name.ToString();
         }
         else if (doo == Do.level_perso)
         {
-            mess = str + string.Empty + GameManager.me.perso[GameManager.me.inperso].level.ToString();
+            mess = str + GameManager.me.perso[GameManager.me.inperso].level.ToString();
         }
         else if (doo == Do.ilvl)
         {
-            mess = str + string.Empty + GameManager.me.ilvl.ToString();
+            mess = str + GameManager.me.ilvl.ToString();
         }
         else if (doo == Do.ggatk)
         {
-            mess =  str + string.Empty + GameManager.me.atk.ToString();
+            mess =  str + GameManager.me.atk.ToString();
         }
         else if (doo == Do.ggdef)
         {
-            mess =  str + string.Empty + GameManager.me.def.ToString();
+            mess =  str + GameManager.me.def.ToString();
         }
         else if (doo == Do.ggmatk)
         {
-            mess =  str + string.Empty + GameManager.me.mtk.ToString();
+            mess =  str + GameManager.me.mtk.ToString();
         }
         else if (doo == Do.inlvl)
         {
-            mess =  str + string.Empty + GameManager.me.inlevel.ToString();
+            mess =  str + GameManager.me.inlevel.ToString();
         }
         else if (doo == Do.perso_atk)
         {
-            mess =  str + string.Empty + GameManager.me.perso[GameManager.me.inperso].atk.ToString();
+            mess =  str + GameManager.me.perso[GameManager.me.inperso].atk.ToString();
         }
         else if (doo == Do.perso_def)
         {
-            mess =  str + string.Empty + GameManager.me.perso[GameManager.me.inperso].def.ToString();
+            mess =  str + GameManager.me.perso[GameManager.me.inperso].def.ToString();
         }
         else if (doo == Do.perso_speed)
         {
-            mess =  str + string.Empty + GameManager.me.perso[GameManager.me.inperso].speed.ToString();
+            mess =  str + GameManager.me.perso[GameManager.me.inperso].speed.ToString();
         }
         else if (doo == Do.perso_nitro)
         {
-            mess =  str + string.Empty + GameManager.me.perso[GameManager.me.inperso].nitro.ToString();
+            mess =  str + GameManager.me.perso[GameManager.me.inperso].nitro.ToString();
         }
 
 

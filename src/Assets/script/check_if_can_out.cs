@@ -26,9 +26,9 @@ public class check_if_can_out : MonoBehaviour {
         Debug.Log("CHECKPOSe" + incar);
         if (Obj_Set_Active.Length != 0)
         {
-            foreach (GameObject qws in Obj_Set_Active)
+            foreach (GameObject go in Obj_Set_Active)
             {
-                qws.SetActive(!qws.activeInHierarchy);
+                go.SetActive(!go.activeInHierarchy);
 
             }
         }
