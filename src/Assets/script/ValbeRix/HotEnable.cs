@@ -38,18 +38,18 @@ public class HotEnable : MonoBehaviour {
 		mySequence.Play();
 	}
 	public void fade(){
-		GetComponent<Image>().DOColor(new Color(0,0,0,0),0);
+		GetComponent<Image>().DOColor(Color.clear,0);
 		DOTween.Init ();
 		Sequence mySequence = DOTween.Sequence();	
-		mySequence.Append(GetComponent<Image>().DOColor(new Color(1,1,1,1), Speed));
+		mySequence.Append(GetComponent<Image>().DOColor(Color.white, Speed));
 		mySequence.SetLoops(loop);
 		mySequence.Play();
 	}
 	public void rotation(){
-		Vector3 move_to = new Vector3(0,360,0);
+		Vector3 angles = new Vector3(0,360,0);
 		DOTween.Init ();
 		Sequence mySequence = DOTween.Sequence();	
-		mySequence.Append(transform.DORotate(move_to, 3,RotateMode.LocalAxisAdd));
+		mySequence.Append(transform.DORotate(angles, 3,RotateMode.LocalAxisAdd));
 		mySequence.SetLoops(loop);
 		mySequence.Play();
 	}

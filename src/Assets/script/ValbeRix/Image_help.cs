@@ -11,13 +11,13 @@ public class Image_help : MonoBehaviour {
 		switch(doo){
 			case Do.basic:	
 				if(GameManager.me.image_buy!=null){
-					img.GetComponent<UnityEngine.UI.Image>().sprite = GameManager.me.image_buy;
+					img.sprite = GameManager.me.image_buy;
 				}
 			break;
 
 		case Do.splash:
 			if(GameManager.me.image_splash!=null){
-				img.GetComponent<UnityEngine.UI.Image>().sprite = GameManager.me.image_splash;
+				img.sprite = GameManager.me.image_splash;
 			}
 			break;
 	}
