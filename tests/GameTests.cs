@@ -8,9 +8,9 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class GameTests
 {
-    static JobTests()
+    static GameTests()
     {
         File.Delete(Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt"));
         Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:18765");
@@ -55,7 +55,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J1_level_map_shows_scores_stars_and_locks()
+    public void Level_map_shows_scores_stars_and_locks()
     {
         Array.Clear(gm.lvl);
         Array.Clear(gm.lvl_star);
@@ -86,7 +86,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_shop_carousel_pages_and_buys()
+    public void Shop_carousel_pages_and_buys()
     {
         money(5000);
         load("shop");
@@ -111,7 +111,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_boosts_raise_car_and_perso_stats()
+    public void Boosts_raise_car_and_perso_stats()
     {
         money(3000);
         gm.perso[0].def = 0;
@@ -148,7 +148,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_buy_all_asks_billing_which_answers_unpaid()
+    public void Buy_all_asks_billing_which_answers_unpaid()
     {
         money(2000);
         load("menu");
@@ -159,7 +159,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_links_open_urls_and_named_scenes_load()
+    public void Links_open_urls_and_named_scenes_load()
     {
         load("menu");
         string o = output("tap Facebook", "tap Tweeter", "tap Garvaro");
@@ -176,7 +176,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_promo_reads_the_served_config()
+    public void Promo_reads_the_served_config()
     {
         var server = PromoServer.Server.Start(18765);
         try
@@ -203,7 +203,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_level_session_creates_player_bots_and_finishes()
+    public void Level_session_creates_player_bots_and_finishes()
     {
         int ads = AndroidAdMobController.Instance.interstitialRequests;
         gm.inlevel = 3;
@@ -229,7 +229,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8_keys_joystick_and_gamepad_move_the_player()
+    public void Keys_joystick_and_gamepad_move_the_player()
     {
         level();
         player.Mount = new GameObject("Horse");
@@ -259,7 +259,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_bots_chase_attack_take_hits_and_die()
+    public void Bots_chase_attack_take_hits_and_die()
     {
         level();
         Basic_anim bot = get<Basic_anim>("Bot(Clone)");
@@ -340,7 +340,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_taps_touches_and_swipes()
+    public void Taps_touches_and_swipes()
     {
         level();
         GameObject chest = find("Chest");
@@ -364,7 +364,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_coin_is_used_on_the_players_trigger()
+    public void Coin_is_used_on_the_players_trigger()
     {
         level();
         int score = easy.me.score;
@@ -455,7 +455,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_car_enter_and_exit()
+    public void Car_enter_and_exit()
     {
         level();
         run("tap EnterCar");
@@ -477,7 +477,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_cowboy_duel()
+    public void Cowboy_duel()
     {
         level();
         int score = easy.me.score;
@@ -502,7 +502,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_out_of_game_inventory_and_unlock()
+    public void Out_of_game_inventory_and_unlock()
     {
         level();
         run("tap Bag");
@@ -526,7 +526,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J15_boss_stats_ui_and_death()
+    public void Boss_stats_ui_and_death()
     {
         Application.LoadLevel("evo");
         Engine.Frame();
@@ -545,7 +545,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J16_evolution_buttons_buy_and_level_up()
+    public void Evolution_buttons_buy_and_level_up()
     {
         load("evo");
         Assert.Equal("100", text("Egg"));
@@ -587,7 +587,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J17_damage_popup()
+    public void Damage_popup()
     {
         run("load evo");
         Assert.Equal("42", get<TextMesh>("Damage").text);
@@ -596,7 +596,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J18_ui_animation_and_images()
+    public void Ui_animation_and_images()
     {
         run("load menu");
         Vector3 start = find("Title").transform.position;
@@ -612,7 +612,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J19_saved_progress_is_read_back_by_a_fresh_manager()
+    public void Saved_progress_is_read_back_by_a_fresh_manager()
     {
         level();
         gm.money = 1234;
